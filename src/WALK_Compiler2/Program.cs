@@ -2,7 +2,6 @@ namespace WALK_Compiler2
 {
 	using System;
 	using System.Windows.Forms;
-	using WeifenLuo.WinFormsUI.Docking;
 	using System.Reflection;
 
 	/// <summary>
