@@ -32,7 +32,7 @@ namespace WeifenLuo.WinFormsUI
 	{
 	}
 
-	public class DockPanel : Panel
+	public class DockPanel : Panel, IMessageFilter
 	{
 		private readonly List<IDockContent> contents = new List<IDockContent>();
 		private readonly Dictionary<DockContent, ToolStripButton> buttons = new Dictionary<DockContent, ToolStripButton>();
@@ -105,7 +105,6 @@ namespace WeifenLuo.WinFormsUI
 				button.MouseUp += delegate(object sender, MouseEventArgs e) { ButtonClicked(content, e); };
 				buttons[content] = button;
 				content.TabTextChanged += delegate { button.Text = content.TabText; };
-				content.Enter += delegate { SetActive(content); };
 				content.FormClosed += delegate { RemoveContent(content); };
 				if (state == DockState.Document)
 				{
@@ -158,8 +157,6 @@ namespace WeifenLuo.WinFormsUI
 			else if (e.Button == MouseButtons.Left)
 			{
 				content.Visible = !content.Visible;
-				if (content.Visible)
-					SetActive(content);
 			}
 		}
 
@@ -214,12 +211,33 @@ namespace WeifenLuo.WinFormsUI
 			if (host != null)
 				return;
 			host = FindForm();
+			Application.AddMessageFilter(this);
+			host.FormClosed += delegate { Application.RemoveMessageFilter(this); };
 			host.MdiChildActivate += delegate
 			{
 				DockContent child = host.ActiveMdiChild as DockContent;
 				if (child != null && contents.Contains(child))
 					SetActive(child);
 			};
+		}
+
+		/// <summary>A click into a content activates it.</summary>
+		public bool PreFilterMessage(ref Message m)
+		{
+			const int WM_LBUTTONDOWN = 0x201, WM_RBUTTONDOWN = 0x204;
+			if (m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN)
+			{
+				for (Control control = Control.FromChildHandle(m.HWnd); control != null; control = control.Parent)
+				{
+					DockContent content = control as DockContent;
+					if (content != null && contents.Contains(content))
+					{
+						SetActive(content);
+						break;
+					}
+				}
+			}
+			return false;
 		}
 
 		private MdiClient FindMdiClient()
