@@ -62,9 +62,9 @@ namespace WALK_Compiler2
 			}
 			catch (System.Xml.XmlException ex)
 			{
-				// The message goes into the JSON unescaped, so a quote or backslash in it yields
-				// invalid JSON; the report always sets posxml to null on error.
-				return $"{{\"err\":{{\"line\": {ex.LineNumber}, \"position\": {ex.LinePosition}, \"message\": \"{ex.Message}\"}}, \"posxml\": null}}";
+				// The message is escaped as a JSON string; the report always sets posxml to null on
+				// error.
+				return $"{{\"err\":{{\"line\": {ex.LineNumber}, \"position\": {ex.LinePosition}, \"message\": \"{System.Web.HttpUtility.JavaScriptStringEncode(ex.Message)}\"}}, \"posxml\": null}}";
 			}
 			var buffer = new byte[posxml.ToCharArray().Length];
 			var counter = 0;

@@ -572,7 +572,7 @@ namespace WALK_Compiler2
 						string [] fileTmp = arquivoWSXML.Split(Convert.ToChar("\\"));
 						string fileNameWSXML = fileTmp[fileTmp.Length-1];
 						string parameters = String.Format("filename={0}&data={1}" ,fileNameWSXML, posxmlbin);
-						string webReturn = HttpPost("http://deploy.example:3001/apps/create_from_walk_compiler", parameters);
+						string webReturn = HttpPost(System.Configuration.ConfigurationManager.AppSettings["deployUrl"], parameters);
 						f.m_outputWindow.richTextBoxOutput.AppendText(" Deploying application to walk services \r\n");
 						f.m_outputWindow.richTextBoxOutput.AppendText(String.Format(">> {0} \r\n", webReturn));
 					}
@@ -611,11 +611,11 @@ namespace WALK_Compiler2
 
                 if (language == "pt-br")
                 {
-                    f.m_outputWindow.TabText = string.Format("Erro na compilação! (Linha:{0} Posição:{1})", (lineNumber), ex.LinePosition);
+                    f.m_outputWindow.TabText = string.Format("Erro na compilação! (Linha:{0} Posição:{1})", ex.LineNumber, ex.LinePosition);
                 }
                 else if (language == "en")
                 {
-                    f.m_outputWindow.TabText = string.Format("Compilation error! (Line:{0} Position:{1})", (lineNumber), ex.LinePosition);
+                    f.m_outputWindow.TabText = string.Format("Compilation error! (Line:{0} Position:{1})", ex.LineNumber, ex.LinePosition);
                 }
 			}
 		}
@@ -879,7 +879,17 @@ namespace WALK_Compiler2
 		}
 
 		private void RenameTabToolStripMenuItem_Click(object sender, System.EventArgs e)
-		{			
+		{
+			this.RenameTab(Microsoft.VisualBasic.Interaction.InputBox("Page name:", "Rename Page", this.TabText));
+		}
+
+		/// <summary>
+		/// An empty name leaves the title as it is.
+		/// </summary>
+		internal void RenameTab(string name)
+		{
+			if (name != "")
+				this.TabText = name;
 		}
 
 		

@@ -136,10 +136,10 @@ namespace WALK_Compiler2
 
         public void CloseAll()
         {
-            // Ends only because each Close removes the first entry from Contents.
-            while(this.DockMain.Contents.Count != 0)
+            // Walks the documents (MDI children), not Contents, which also holds the output pane.
+            foreach (Form childForm in this.MdiChildren)
             {
-                frmAplicativo formAplicativo = (frmAplicativo)this.DockMain.Contents[0];
+                frmAplicativo formAplicativo = (frmAplicativo)childForm;
                 formAplicativo.Close();
             }
         }
@@ -148,21 +148,16 @@ namespace WALK_Compiler2
         {
             IDockContent activeContent = DockMain.ActiveContent;
             frmAplicativo formAplicativo;
-            int iCount = 0;
 
             if(activeContent != null)
             {
-                // Closing a tab removes it from Contents, so the next tab moves into the same
-                // index. iCount only moves forward past the active tab, so the loop stops when
-                // that tab is the only one left.
-                while(this.DockMain.Contents.Count != 1)
+                // MdiChildren is a copy of the documents, so closing one does not move the others.
+                foreach (Form childForm in this.MdiChildren)
                 {
-                    formAplicativo = (frmAplicativo)this.DockMain.Contents[iCount];
+                    formAplicativo = (frmAplicativo)childForm;
 
                     if(!formAplicativo.Equals(activeContent))
                         formAplicativo.Close();
-                    else
-                        iCount++;
                 }
             }
         }

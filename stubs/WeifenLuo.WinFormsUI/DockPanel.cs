@@ -146,13 +146,10 @@ namespace WeifenLuo.WinFormsUI
 		{
 			if (content.DockState == DockState.Document)
 			{
-				if (e.Button == MouseButtons.Right && content.TabPageContextMenuStrip != null)
-				{
-					content.TabPageContextMenuStrip.Show(Cursor.Position);
-					return;
-				}
 				content.Activate();
 				SetActive(content);
+				if (e.Button == MouseButtons.Right && content.TabPageContextMenuStrip != null)
+					content.TabPageContextMenuStrip.Show(Cursor.Position);
 			}
 			else if (e.Button == MouseButtons.Left)
 			{

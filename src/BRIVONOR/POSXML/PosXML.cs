@@ -985,7 +985,7 @@ namespace BRIVONOR.POSXML
 				for (i=0; i < newsize;i++)
 				{
 					iliteral =source.IndexOf(@"\x");
-					if (iliteral != -1)
+					if (iliteral == 0)
 					{
 						if (source[iliteral] == '\\' && source[iliteral+1] == 'x')
 						{
@@ -1083,7 +1083,7 @@ namespace BRIVONOR.POSXML
 						numVariablesInteger++;
 					if (type == 1)
 					{
-						if (numVariablesString<=MAXNUMEROVARIAVEISSTRING)
+						if (numVariablesString<MAXNUMEROVARIAVEISSTRING)
 						{	
 							numVariablesString++;
 						}
