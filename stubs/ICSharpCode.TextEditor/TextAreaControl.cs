@@ -141,9 +141,11 @@ namespace ICSharpCode.TextEditor.Actions
 			box.Copy();
 		}
 
+		/// <summary>Inserts the clipboard's text (Mono's own Paste leaves the caret one short).</summary>
 		public void Paste(object sender, EventArgs e)
 		{
-			box.Paste();
+			if (!box.ReadOnly && Clipboard.ContainsText())
+				box.SelectedText = Clipboard.GetText();
 		}
 
 		public void SelectAll(object sender, EventArgs e)

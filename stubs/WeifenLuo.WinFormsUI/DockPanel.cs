@@ -281,12 +281,14 @@ namespace WeifenLuo.WinFormsUI
 
 		internal DockState DockState { get; set; }
 
+		/// <summary>The title of the content's tab or strip, and of its window (the Window menu lists that).</summary>
 		public string TabText
 		{
 			get { return tabText; }
 			set
 			{
 				tabText = value;
+				Text = value;
 				if (TabTextChanged != null)
 					TabTextChanged(this, EventArgs.Empty);
 			}
