@@ -63,6 +63,7 @@ namespace ICSharpCode.XmlEditor
 			textBox.AcceptsTab = true;
 			textBox.WordWrap = false;
 			textBox.DetectUrls = false;
+			textBox.HideSelection = false;
 			textBox.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 10F);
 			textBox.TextChanged += delegate
 			{
@@ -79,6 +80,16 @@ namespace ICSharpCode.XmlEditor
 					CloseCompletion();
 			};
 			completionList.DoubleClick += delegate { InsertCompletion(); };
+			completionList.Leave += delegate { completionList.Visible = false; };
+			// Typing on closes the list and goes on in the text.
+			completionList.KeyPress += delegate(object sender, KeyPressEventArgs e)
+			{
+				if (char.IsControl(e.KeyChar))
+					return;
+				CloseCompletion();
+				textBox.SelectedText = e.KeyChar.ToString();
+				e.Handled = true;
+			};
 			Controls.Add(completionList);
 			Controls.Add(textBox);
 		}

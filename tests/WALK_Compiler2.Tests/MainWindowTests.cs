@@ -158,6 +158,10 @@ namespace WALK_Compiler2.Tests
 			tab.TabMenuStrip.Items["CloseToolStripMenuItem"].PerformClick();
 			Events();
 			Assert.Empty(main.MdiChildren);
+
+			main.NewTab();
+			Click(main, "FileMenu", "ExitToolStripMenuItem");
+			Assert.False(main.Visible);
 		}
 	}
 }
