@@ -52,6 +52,9 @@ namespace ICSharpCode.XmlEditor
 		private readonly RichTextBox textBox = new RichTextBox();
 		private readonly ListBox completionList = new ListBox();
 		private readonly TextDocument document;
+		private readonly Stack<string> undoStack = new Stack<string>();
+		private readonly Stack<string> redoStack = new Stack<string>();
+		private string lastText = "";
 		private string foldedText;
 		private bool switchingView;
 
@@ -67,8 +70,16 @@ namespace ICSharpCode.XmlEditor
 			textBox.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 10F);
 			textBox.TextChanged += delegate
 			{
-				if (!switchingView)
-					document.OnDocumentChanged();
+				if (switchingView)
+					return;
+				// Each change of the text is one step of the editor's own history.
+				if (textBox.Text != lastText)
+				{
+					undoStack.Push(lastText);
+					redoStack.Clear();
+					lastText = textBox.Text;
+				}
+				document.OnDocumentChanged();
 			};
 			textBox.KeyPress += TextBox_KeyPress;
 			completionList.Visible = false;
@@ -105,7 +116,7 @@ namespace ICSharpCode.XmlEditor
 			get { return textBox.Text; }
 		}
 
-		/// <summary>The whole document, folded or not.</summary>
+		/// <summary>The whole document, folded or not. Setting it starts an empty history.</summary>
 		public override string Text
 		{
 			get { return foldedText ?? textBox.Text; }
@@ -113,6 +124,8 @@ namespace ICSharpCode.XmlEditor
 			{
 				ExpandAllFolding();
 				textBox.Text = value;
+				undoStack.Clear();
+				redoStack.Clear();
 			}
 		}
 
@@ -152,13 +165,31 @@ namespace ICSharpCode.XmlEditor
 		public void Undo()
 		{
 			ExpandAllFolding();
-			textBox.Undo();
+			Restore(undoStack, redoStack);
 		}
 
 		public void Redo()
 		{
 			ExpandAllFolding();
-			textBox.Redo();
+			Restore(redoStack, undoStack);
+		}
+
+		/// <summary>Goes back or forth one step of the history; the caret lands after the change.</summary>
+		private void Restore(Stack<string> from, Stack<string> to)
+		{
+			if (from.Count == 0)
+				return;
+			string current = textBox.Text, text = from.Pop();
+			to.Push(current);
+			int prefix = 0, suffix = 0;
+			while (prefix < current.Length && prefix < text.Length && current[prefix] == text[prefix])
+				prefix++;
+			while (suffix < current.Length - prefix && suffix < text.Length - prefix
+				&& current[current.Length - 1 - suffix] == text[text.Length - 1 - suffix])
+				suffix++;
+			lastText = text;
+			textBox.Text = text;
+			textBox.Select(text.Length - suffix, 0);
 		}
 
 		/// <summary>

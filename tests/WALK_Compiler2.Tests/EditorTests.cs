@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -15,20 +16,47 @@ namespace WALK_Compiler2.Tests
 			Events();
 		}
 
+		/// <summary>Sends the key as the message loop does: its shortcuts first, then the key and its character.</summary>
+		private static void Key(Control box, Keys key, char character = '\0')
+		{
+			Message down = Message.Create(box.Handle, 0x100, (IntPtr)(key & Keys.KeyCode), IntPtr.Zero);
+			object[] args = { down, key };
+			if ((bool)typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, args))
+				return;
+			Raise(box, "WndProc", down);
+			if (character != '\0')
+				Raise(box, "WndProc", Message.Create(box.Handle, 0x102, (IntPtr)character, IntPtr.Zero));
+		}
+
 		[Fact]
 		public void EditMenusUndoRedoCutCopyPasteAndSelectAll()
 		{
 			frmMain main = Start();
 			frmAplicativo tab = main.NewTab();
 			XmlEditorControl editor = tab.xmlEditorControlAplicativo;
+			RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
 			editor.Text = "<alert desc=\"a\"/>";
 			editor.ActiveTextAreaControl.Caret.Position = new Point(17, 0);
-			editor.ActiveTextAreaControl.TextArea.InsertString("<alert desc=\"b\"/>");
+			Key(box, Keys.Enter, '\r');
+			foreach (char c in "ab")
+				Key(box, (Keys)char.ToUpper(c), c);
+			Assert.Equal("<alert desc=\"a\"/>\nab", editor.Text);
 
+			Key(box, Keys.Control | Keys.Z);
+			Assert.Equal("<alert desc=\"a\"/>\na", editor.Text);
 			Click(main, "EditMenu", "UndoToolStripMenuItem");
-			Assert.Equal("<alert desc=\"a\"/>", editor.Text);
+			Assert.Equal("<alert desc=\"a\"/>\n", editor.Text);
+			Assert.Equal(new Point(0, 1), editor.ActiveTextAreaControl.Caret.Position);
 			tab.EditMenuStrip.Items["RedoMenuItem"].PerformClick();
-			Assert.Equal("<alert desc=\"a\"/><alert desc=\"b\"/>", editor.Text);
+			Key(box, Keys.Control | Keys.Y);
+			Assert.Equal("<alert desc=\"a\"/>\nab", editor.Text);
+			Key(box, Keys.Control | Keys.Z);
+			Key(box, Keys.C, 'c');
+			Key(box, Keys.Control | Keys.Y);
+			Assert.Equal("<alert desc=\"a\"/>\nac", editor.Text);
+			tab.EditMenuStrip.Items["UndoMenuItem"].PerformClick();
+			Click(main, "EditMenu", "RedoToolStripMenuItem");
+			Assert.Equal("<alert desc=\"a\"/>\nac", editor.Text);
 
 			Click(main, "EditMenu", "SelectAllToolStripMenuItem");
 			Assert.Equal(editor.Text, tab.GetSelectedText());
@@ -36,7 +64,7 @@ namespace WALK_Compiler2.Tests
 			Assert.Equal("", editor.Text);
 			Click(main, "EditMenu", "PasteToolStripMenuItem");
 			tab.EditMenuStrip.Items["PasteMenuItem"].PerformClick();
-			Assert.Equal("<alert desc=\"a\"/><alert desc=\"b\"/><alert desc=\"a\"/><alert desc=\"b\"/>", editor.Text);
+			Assert.Equal("<alert desc=\"a\"/>\nac<alert desc=\"a\"/>\nac", editor.Text);
 
 			editor.ActiveTextAreaControl.SelectionManager.SetSelection(new Point(0, 0), new Point(17, 0));
 			Click(main, "EditMenu", "CopyToolStripMenuItem");
