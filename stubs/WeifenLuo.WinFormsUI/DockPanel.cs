@@ -41,6 +41,7 @@ namespace WeifenLuo.WinFormsUI
 		private IDockContent activeContent;
 		private IDockContent activeDocument;
 		private Form host;
+		private Control frontChild;
 
 		public DockPanel()
 		{
@@ -215,6 +216,18 @@ namespace WeifenLuo.WinFormsUI
 				DockContent child = host.ActiveMdiChild as DockContent;
 				if (child != null && contents.Contains(child))
 					SetActive(child);
+			};
+			// Mono's Window menu list activates an MDI child without MdiChildActivate; the child
+			// it brings to the front is the active one.
+			MdiClient client = FindMdiClient();
+			client.Layout += delegate
+			{
+				Control front = client.Controls.Count > 0 ? client.Controls[0] : null;
+				if (front == frontChild)
+					return;
+				frontChild = front;
+				if (front is DockContent && contents.Contains((DockContent)front))
+					SetActive((DockContent)front);
 			};
 		}
 

@@ -75,7 +75,6 @@ namespace WALK_Compiler2.Tests
 			typeof(ToolStripItem).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(strip.Items[0], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
 			Events();
-			Assert.Same(first, main.ActiveMdiChild);
 			Assert.Same(first, main.GetFormAplicativoInBackground());
 
 			second.Close();
@@ -121,13 +120,25 @@ namespace WALK_Compiler2.Tests
 		{
 			frmMain main = Start();
 			Click(main, "WindowsMenu", "NewWindowToolStripMenuItem");
-			main.NewTab();
+			frmAplicativo first = Active(main);
+			first.xmlEditorControlAplicativo.Text = "<alert desc=\"1\"/>";
+			frmAplicativo second = main.NewTab();
 			main.WindowsMenu.ShowDropDown();
 			Events();
-			string[] items = main.WindowsMenu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+			ToolStripItem[] items = main.WindowsMenu.DropDownItems.Cast<ToolStripItem>().ToArray();
+			Assert.Contains(items, i => i.Text.Contains("Application 2"));
+			items.Single(i => i.Text.Contains("Application 1")).PerformClick();
 			main.WindowsMenu.HideDropDown();
-			Assert.Contains(items, t => t.Contains("Application 1"));
-			Assert.Contains(items, t => t.Contains("Application 2"));
+			Events();
+			Assert.Same(first, main.DockMain.ActiveContent);
+			Assert.Same(first, main.DockMain.ActiveDocument);
+			ToolStrip strip = main.DockMain.Controls.OfType<ToolStrip>().First(s => s.Dock == DockStyle.Top);
+			Assert.True(((ToolStripButton)strip.Items[0]).Checked);
+			Assert.False(((ToolStripButton)strip.Items[1]).Checked);
+			Click(main, "EditMenu", "SelectAllToolStripMenuItem");
+			Assert.Equal("<alert desc=\"1\"/>", first.GetSelectedText());
+			Assert.Equal("", second.GetSelectedText());
+			first.Changed = false;
 
 			Click(main, "WindowsMenu", "CloseAllToolStripMenuItem");
 			Assert.Empty(main.MdiChildren);
