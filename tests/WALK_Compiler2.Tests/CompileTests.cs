@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 using System.Xml;
 using BRIVONOR.POSXML;
@@ -160,13 +161,13 @@ namespace WALK_Compiler2.Tests
 		[Fact]
 		public void TranslateBothWaysKeepsTheBytecode()
 		{
-			string english = Save("app.xml", EnglishApp);
+			string english = Save("app.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + EnglishApp);
 			frmMain main = Start(english);
 			frmAplicativo tab = Active(main);
 			Environment.CurrentDirectory = Folder;
 
 			string portuguese = tab.compilador.TranslateApplication(tab.compilador.OpenFileString(tab.xmlEditorControlAplicativo.FileName), tab.schemaFile, Path.Combine(Folder, "posxml.xsd"));
-			Assert.StartsWith("<aplicativoposxml xmlns=\"http://tempuri.org/posxml.xsd\">\n  <pagina nome=\"main\">\n    <inteiro valor=\"0\" nome=\"i\" />", portuguese);
+			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<aplicativoposxml xmlns=\"http://tempuri.org/posxml.xsd\">\n  <pagina nome=\"main\">\n    <inteiro valor=\"0\" nome=\"i\" />", portuguese);
 			Assert.Contains("<!--  a comment  -->", portuguese);
 			Assert.Contains("<se variavel=\"$(i)\" operador=\"equalto\" valor=\"1\" >", portuguese);
 			string translated = Path.Combine(TempFolder, "traduzido.xml");
@@ -182,6 +183,10 @@ namespace WALK_Compiler2.Tests
 				Assert.Equal(bytecode, new PosXML("pt-br").Compile(opened.compilador.OpenAplicativo(translated, page), Path.Combine(Folder, "posxml.xsd")));
 				Assert.Equal(bytecode, new PosXML("en").Compile(new PosXML("en").OpenAplicativo(Save("back.xml", back), page), Path.Combine(Folder, "posxml_en.xsd")));
 			}
+
+			// An element that the new schema lacks stops the translation.
+			string noAdd = Save("noadd.xsd", Regex.Replace(File.ReadAllText(Path.Combine(Folder, "posxml.xsd")), "<xs:element name=\"soma\">.*?</xs:element>", "", RegexOptions.Singleline));
+			Assert.StartsWith("Element add has no counterpart in the new schema!", Assert.Throws<XmlException>(() => tab.compilador.TranslateApplication(EnglishApp, tab.schemaFile, noAdd)).Message);
 		}
 	}
 }

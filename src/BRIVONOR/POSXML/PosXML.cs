@@ -1640,7 +1640,7 @@ namespace BRIVONOR.POSXML
 						else if (source.Name == elementos_sO[1])
 						{
 							source.MoveToAttribute(0);
-							sbXml.Append(string.Format("<{0} {1}=\"{2}\">",elementos_s[1],elementos_s[2],source.Value));						
+							sbXml.Append(string.Format("<{0} {1}=\"{2}\">",elementos_s[1],elementos_s[2],this.ReplaceReservedXmlCharacters(source.Value)));						
 						}
 						else
 						{							
@@ -1676,7 +1676,9 @@ namespace BRIVONOR.POSXML
 									break;
 							}
 
-							// tmpOutput keeps the last element visited if no match is found.
+							// An element with no counterpart in the new schema stops the translation.
+							if (_newOuterXml != _outerXml)
+								throw new XmlException(string.Format(language == "pt-br" ? "Elemento {0} sem correspondente no novo esquema!" : "Element {0} has no counterpart in the new schema!", source.Name), null, ((IXmlLineInfo)source).LineNumber, ((IXmlLineInfo)source).LinePosition);
 							if (_childConf!="")
 							{
 								sbXml.Append(string.Format("<{0} ",tmpOutput));
@@ -1748,6 +1750,10 @@ namespace BRIVONOR.POSXML
 						}
 
 						sbXml.Append(string.Format("</{0}>",tmpOutput));
+						break;
+					// The translation is saved as UTF-8, so the declaration names that encoding.
+					case XmlNodeType.XmlDeclaration:
+						sbXml.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
 						break;
 					case XmlNodeType.Comment:
 						sbXml.Append(string.Format("<!-- {0} -->",source.Value));						
