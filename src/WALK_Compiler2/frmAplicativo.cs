@@ -351,10 +351,8 @@ namespace WALK_Compiler2
 			string sPaginas = "";
 			string sOriginal = "";
 
-			// SavedAs must end in a four-character extension. Remove drops the last four
-			// characters, so "app.xml" becomes "app.wsxml", and a path shorter than four
-			// characters throws.
-			string arquivoWSXML = SavedAs.Remove(SavedAs.Length - 4) + ".wsxml";
+			// The extension of SavedAs, if any, is replaced, so "app.xml" becomes "app.wsxml".
+			string arquivoWSXML = Path.ChangeExtension(SavedAs, ".wsxml");
 			
 			// This runs once before the page loop, not per page, so whatever it resets is shared
 			// by all pages compiled below.
@@ -460,8 +458,9 @@ namespace WALK_Compiler2
 				{
 					return null;
 				}
-				StreamReader sr = new StreamReader (webResponse.GetResponseStream ());                
-				return sr.ReadToEnd().Trim();
+				// Closing the reader closes the response stream, which releases the connection.
+				using (StreamReader sr = new StreamReader (webResponse.GetResponseStream ()))
+					return sr.ReadToEnd().Trim();
 			}
 			catch (WebException webExcp)
 			{
@@ -523,8 +522,8 @@ namespace WALK_Compiler2
 				// deploy is true.
 				if(SavedAs != "")
 				{
-					string arquivoPOSXML = SavedAs.Remove(SavedAs.Length - 4) + ".posxml";
-					string arquivoWSXML = SavedAs.Remove(SavedAs.Length - 4) + ".wsxml";
+					string arquivoPOSXML = Path.ChangeExtension(SavedAs, ".posxml");
+					string arquivoWSXML = Path.ChangeExtension(SavedAs, ".wsxml");
                     
 					string aplicativo = "";
                     // Only "pt-br" and "en" pick an entry page. Any other language leaves
@@ -571,7 +570,7 @@ namespace WALK_Compiler2
 						// gives "demo.wsxml".
 						string [] fileTmp = arquivoWSXML.Split(Convert.ToChar("\\"));
 						string fileNameWSXML = fileTmp[fileTmp.Length-1];
-						string parameters = String.Format("filename={0}&data={1}" ,fileNameWSXML, posxmlbin);
+						string parameters = String.Format("filename={0}&data={1}" ,WebUtility.UrlEncode(fileNameWSXML), WebUtility.UrlEncode(posxmlbin));
 						string webReturn = HttpPost(System.Configuration.ConfigurationManager.AppSettings["deployUrl"], parameters);
 						f.m_outputWindow.richTextBoxOutput.AppendText(" Deploying application to walk services \r\n");
 						f.m_outputWindow.richTextBoxOutput.AppendText(String.Format(">> {0} \r\n", webReturn));
@@ -657,7 +656,7 @@ namespace WALK_Compiler2
 				Point start = document.OffsetToPosition(index);
 				Point end   = document.OffsetToPosition(index + search.Length);
 				xmlEditorControlAplicativo.ActiveTextAreaControl.SelectionManager.SetSelection(start,end);		
-				xmlEditorControlAplicativo.ActiveTextAreaControl.ScrollTo(lineNumber-1);
+				xmlEditorControlAplicativo.ActiveTextAreaControl.ScrollTo(lineNumber);
 				
 				return true;
 			}

@@ -126,10 +126,9 @@ namespace WALK_Compiler2
 	                frmQ.xmlEditorControlAplicativo.SaveFile(theFileName); 
 	                frmQ.Changed = false;
 	                frmQ.SavedAs = theFileName;
-	                // Drops the last four characters as the extension, so a name without a
-	                // four-character extension loses real characters. For "C:\apps\pay.xml", iName
-	                // is 8 and the length is 15, so Substring(8, 3) gives "pay".
-	                frmQ.TabText = theFileName.Substring(iName, theFileName.Length-iName-4);
+	                // Drops the extension, if any. For "C:\apps\pay.xml", iName is 8 and the length
+	                // is 15, so Substring(8, 3) gives "pay".
+	                frmQ.TabText = theFileName.Substring(iName, theFileName.Length-iName-Path.GetExtension(theFileName).Length);
 	            }
             }
         }
@@ -184,8 +183,11 @@ namespace WALK_Compiler2
         	FileInfo theFile = new FileInfo(FileName);
         	StreamReader sr = theFile.OpenText();
         	// Only the first line is read to pick the dialect, so the root element name must
-        	// appear on it. An empty file gives null and opens nothing.
+        	// appear on it, or on the second line after an XML declaration alone on the first.
+        	// An empty file gives null and opens nothing.
         	string inputTest = sr.ReadLine();
+        	if (inputTest != null && inputTest.StartsWith("<?xml") && inputTest.TrimEnd().EndsWith("?>"))
+        		inputTest = sr.ReadLine();
         	sr.Close();
         	
             if (inputTest == null)
@@ -211,9 +213,9 @@ namespace WALK_Compiler2
             int iName = FileName.LastIndexOf("\\") + 1;
             
             frmQ.MdiParent = this;
-            // Same title rule as in SaveTab: the text after the last backslash, minus its last
-            // four characters.
-            frmQ.TabText = FileName.Substring(iName, FileName.Length-iName-4);
+            // Same title rule as in SaveTab: the text after the last backslash, minus its
+            // extension.
+            frmQ.TabText = FileName.Substring(iName, FileName.Length-iName-Path.GetExtension(FileName).Length);
             frmQ.xmlEditorControlAplicativo.LoadFile(FileName);
             frmQ.SavedAs = FileName;
 
@@ -402,8 +404,9 @@ namespace WALK_Compiler2
                             }
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.Message, "Walk Compiler 2: Translate error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
 			}

@@ -1,6 +1,6 @@
 // Stand-in for walk services, the server that Build>Deploy posts an application to. It serves
 // POST /apps/create_from_walk_compiler on this machine, reads the body as the compiler sends it
-// (filename=NAME&data=BUNDLE, not URL-encoded), decodes each page of the bundle, stores the bundle
+// (filename=NAME&data=BUNDLE, URL-encoded as a form), decodes each page of the bundle, stores the bundle
 // under its file name and answers with what it stored.
 //   mono WalkServices.exe [FOLDER] [PREFIX]   (defaults: a folder in the temp directory, http://localhost:3001/)
 using System;
@@ -64,8 +64,8 @@ namespace WalkServices
 			int data = body.IndexOf("&data=");
 			if (!body.StartsWith("filename=") || data == -1)
 				throw new FormatException("the body is not filename=...&data=...");
-			string fileName = Path.GetFileName(body.Substring(9, data - 9));
-			string bundle = body.Substring(data + 6);
+			string fileName = Path.GetFileName(WebUtility.UrlDecode(body.Substring(9, data - 9)));
+			string bundle = WebUtility.UrlDecode(body.Substring(data + 6));
 			if (fileName == "")
 				throw new FormatException("the file name is empty");
 

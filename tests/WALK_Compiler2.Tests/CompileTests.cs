@@ -144,11 +144,13 @@ namespace WALK_Compiler2.Tests
 				try
 				{
 					Assert.StartsWith("Walk services stand-in listening", server.StandardOutput.ReadLine());
-					frmMain main = Start(Save("deploy.xml", EnglishApp));
+					// "~~~" gives "+" in the Base64 text, which a form decodes as a space unless encoded.
+					frmMain main = Start(Save("deploy.xml", EnglishApp.Replace("desc=\"other\"", "desc=\"~~~\"")));
 					Click(main, "buildToolStripMenuItem", "deployToolStripMenuItem");
 
 					string bundle = File.ReadAllText(Path.Combine(TempFolder, "deploy.wsxml"));
-					Assert.Contains(" Deploying application to walk services \r\n>> Stored deploy.wsxml: page principal (" + Pages(bundle)["principal"].Length + " bytes) page other (8 bytes) \r\n", Output(main));
+					Assert.Contains(" Deploying application to walk services \r\n>> Stored deploy.wsxml: page principal (" + Pages(bundle)["principal"].Length + " bytes) page other (6 bytes) \r\n", Output(main));
+					Assert.Contains("ZH5+fgoN", bundle);
 					Assert.Equal(bundle, File.ReadAllText(Path.Combine(stored, "deploy.wsxml")));
 				}
 				finally

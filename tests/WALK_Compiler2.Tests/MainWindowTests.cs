@@ -58,6 +58,7 @@ namespace WALK_Compiler2.Tests
 			Assert.Equal("pt-br", portuguese.language);
 			Assert.Equal("posxml.xsd", portuguese.schemaFile);
 
+			Assert.Equal("en", Active(Start(Save("declared.xml", "<?xml version=\"1.0\"?>\n" + EnglishApp))).language);
 			Assert.Empty(Start(Save("other.xml", "<note/>")).MdiChildren);
 		}
 
