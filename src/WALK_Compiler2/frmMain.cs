@@ -399,7 +399,7 @@ namespace WALK_Compiler2
                             {
                                 formAplicativo.compilador.SaveDataString(theDialog.FileName, strContentTranslate, Encoding.UTF8);
                                 // Reopening lets OpenFile detect the new dialect from the file's
-                                // first line and use the matching schema.
+                                // root start tag and use the matching schema.
                                 this.OpenFile(theDialog.FileName);
                             }
                         }
