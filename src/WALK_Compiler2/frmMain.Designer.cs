@@ -41,7 +41,7 @@ namespace WALK_Compiler2
             this.CopyToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
             this.PasteToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
-            this.toolStripMenuItem1 = new global::System.Windows.Forms.ToolStripMenuItem();
+            this.findToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripSeparator7 = new global::System.Windows.Forms.ToolStripSeparator();
             this.SelectAllToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
             this.ViewMenu = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -160,7 +160,7 @@ namespace WALK_Compiler2
             this.CopyToolStripMenuItem,
             this.PasteToolStripMenuItem,
             this.toolStripSeparator2,
-            this.toolStripMenuItem1,
+            this.findToolStripMenuItem,
             this.ToolStripSeparator7,
             this.SelectAllToolStripMenuItem});
             this.EditMenu.Name = "EditMenu";
@@ -227,13 +227,13 @@ namespace WALK_Compiler2
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new global::System.Drawing.Size(164, 6);
             // 
-            // toolStripMenuItem1
+            // findToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.ShortcutKeys = ( ((global::System.Windows.Forms.Keys)((global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.F))));
-            this.toolStripMenuItem1.Size = new global::System.Drawing.Size(167, 22);
-            this.toolStripMenuItem1.Text = "Find...";
-            this.toolStripMenuItem1.Click += new global::System.EventHandler(this.toolStripMenuItem1_Click);
+            this.findToolStripMenuItem.Name = "findToolStripMenuItem";
+            this.findToolStripMenuItem.ShortcutKeys = ( ((global::System.Windows.Forms.Keys)((global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.F))));
+            this.findToolStripMenuItem.Size = new global::System.Drawing.Size(167, 22);
+            this.findToolStripMenuItem.Text = "Find...";
+            this.findToolStripMenuItem.Click += new global::System.EventHandler(this.findToolStripMenuItem_Click);
             // 
             // ToolStripSeparator7
             // 
@@ -453,7 +453,7 @@ namespace WALK_Compiler2
     	private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
     	private System.Windows.Forms.ToolStripMenuItem translateToolStripMenuItem;
     	internal System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-    	internal System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+    	internal System.Windows.Forms.ToolStripMenuItem findToolStripMenuItem;
     	private System.Windows.Forms.ToolStripMenuItem deployToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton RefreshToolStripButton;
     	

@@ -412,7 +412,7 @@ namespace WALK_Compiler2
 			}
 		}
 		
-		void toolStripMenuItem1_Click(object sender, EventArgs e)
+		void findToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 		    // Created once and reused, so its state persists between uses.
 		    if (this.frmFindAndReplace == null)

@@ -128,7 +128,7 @@ namespace WALK_Compiler2.Tests
 			tab.xmlEditorControlAplicativo.Text = "<alert desc=\"a\"/>\n<alert desc=\"b\"/>\n<alert desc=\"c\"/>";
 			tab.xmlEditorControlAplicativo.ActiveTextAreaControl.SelectionManager.SetSelection(new Point(1, 0), new Point(6, 0));
 
-			Click(main, "EditMenu", "toolStripMenuItem1");
+			Click(main, "EditMenu", "findToolStripMenuItem");
 			frmFindReplace find = (frmFindReplace)main.OwnedForms.Single();
 			Assert.True(find.Visible);
 			Assert.Equal("alert", find.textBoxFind.Text);
@@ -152,7 +152,7 @@ namespace WALK_Compiler2.Tests
 
 			find.Close();
 			Assert.False(find.Visible);
-			Click(main, "EditMenu", "toolStripMenuItem1");
+			Click(main, "EditMenu", "findToolStripMenuItem");
 			Assert.Same(find, main.OwnedForms.Single());
 			Assert.True(find.Visible);
 		}
