@@ -85,34 +85,34 @@ namespace WALK_Compiler2
             return NovaForma;
         }
 
-        public void RefreshTab(frmAplicativo frmQ)
+        public void RefreshTab(frmAplicativo formAplicativo)
         {
-            if(frmQ == null)
+            if(formAplicativo == null)
                 return;
 
-            if(frmQ.xmlEditorControlAplicativo.FileName != null && frmQ.xmlEditorControlAplicativo.FileName.Trim() != "")
+            if(formAplicativo.xmlEditorControlAplicativo.FileName != null && formAplicativo.xmlEditorControlAplicativo.FileName.Trim() != "")
             {
                 // Reloads from disk first, so the save and compile that follow use the file's
                 // contents.
-                frmQ.xmlEditorControlAplicativo.LoadFile(frmQ.xmlEditorControlAplicativo.FileName);
-                this.SaveTab(frmQ, false);
-                frmQ.Compilar(false);
+                formAplicativo.xmlEditorControlAplicativo.LoadFile(formAplicativo.xmlEditorControlAplicativo.FileName);
+                this.SaveTab(formAplicativo, false);
+                formAplicativo.Compilar(false);
             }
         }
         
-        public void SaveTab(frmAplicativo frmQ, bool ForceSaveAs)
+        public void SaveTab(frmAplicativo formAplicativo, bool ForceSaveAs)
         {
-            if (frmQ == null)
+            if (formAplicativo == null)
                 return;
             
             // A non-empty SavedAs means the tab already has a path. ForceSaveAs always asks for
             // one.
-            if(!ForceSaveAs && frmQ.SavedAs != "")
+            if(!ForceSaveAs && formAplicativo.SavedAs != "")
             {
-                frmQ.xmlEditorControlAplicativo.SaveFile(frmQ.SavedAs);
-                frmQ.Changed = false;
+                formAplicativo.xmlEditorControlAplicativo.SaveFile(formAplicativo.SavedAs);
+                formAplicativo.Changed = false;
                 // Removes the modified marker from the tab title.
-                frmQ.TabText = frmQ.TabText.Replace("*","");
+                formAplicativo.TabText = formAplicativo.TabText.Replace("*","");
             }
             else
             {
@@ -123,12 +123,12 @@ namespace WALK_Compiler2
 	                string theFileName = theDialog.FileName;
                     int iName = theFileName.LastIndexOf("\\")+1;
 
-	                frmQ.xmlEditorControlAplicativo.SaveFile(theFileName); 
-	                frmQ.Changed = false;
-	                frmQ.SavedAs = theFileName;
+	                formAplicativo.xmlEditorControlAplicativo.SaveFile(theFileName); 
+	                formAplicativo.Changed = false;
+	                formAplicativo.SavedAs = theFileName;
 	                // Drops the extension, if any. For "C:\apps\pay.xml", iName is 8 and the length
 	                // is 15, so Substring(8, 3) gives "pay".
-	                frmQ.TabText = theFileName.Substring(iName, theFileName.Length-iName-Path.GetExtension(theFileName).Length);
+	                formAplicativo.TabText = theFileName.Substring(iName, theFileName.Length-iName-Path.GetExtension(theFileName).Length);
 	            }
             }
         }
@@ -179,7 +179,7 @@ namespace WALK_Compiler2
 
         void OpenFile(string FileName)
         {
-            frmAplicativo frmQ = null;
+            frmAplicativo formAplicativo = null;
         	FileInfo theFile = new FileInfo(FileName);
         	StreamReader sr = theFile.OpenText();
         	// Only the first line is read to pick the dialect, so the root element name must
@@ -197,12 +197,12 @@ namespace WALK_Compiler2
             if (inputTest.IndexOf("aplicativoposxml") != -1)
         	{
         		//Português
-                frmQ = new frmAplicativo("pt-br", "posxml.xsd");
+                formAplicativo = new frmAplicativo("pt-br", "posxml.xsd");
         	}
         	else if(inputTest.IndexOf("posxmlapplication") != -1)
         	{
                 //Inglês
-                frmQ = new frmAplicativo("en", "posxml_en.xsd");
+                formAplicativo = new frmAplicativo("en", "posxml_en.xsd");
         	}
         	else
         	{
@@ -212,14 +212,14 @@ namespace WALK_Compiler2
 
             int iName = FileName.LastIndexOf("\\") + 1;
             
-            frmQ.MdiParent = this;
+            formAplicativo.MdiParent = this;
             // Same title rule as in SaveTab: the text after the last backslash, minus its
             // extension.
-            frmQ.TabText = FileName.Substring(iName, FileName.Length-iName-Path.GetExtension(FileName).Length);
-            frmQ.xmlEditorControlAplicativo.LoadFile(FileName);
-            frmQ.SavedAs = FileName;
+            formAplicativo.TabText = FileName.Substring(iName, FileName.Length-iName-Path.GetExtension(FileName).Length);
+            formAplicativo.xmlEditorControlAplicativo.LoadFile(FileName);
+            formAplicativo.SavedAs = FileName;
 
-            frmQ.Show(this.DockMain, DockState.Document);
+            formAplicativo.Show(this.DockMain, DockState.Document);
         }
 
         void SaveAsToolStripMenuItem_Click(object sender, EventArgs e)
