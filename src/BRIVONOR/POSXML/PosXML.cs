@@ -568,11 +568,6 @@ namespace BRIVONOR.POSXML
 				//get the hashtable of the reference structure
 				Hashtable curStructureReference = (Hashtable)jumpPoints[referencePoint];
 
-				// Indice, posIndex and posJump are read here but are not used in this method.
-				int Indice		= Convert.ToInt32(curStructure[6]);
-				int posIndex		= Convert.ToInt32(curStructure[2]);
-				int posJump		= Convert.ToInt32(curStructure[4]);
-	
 				//while because the while need to start testing again (REPETITION STRUCTURE)
 				if ((string)curStructureReference[0] == "while")
 					jumpPointsIncreaseNum = Convert.ToString(Convert.ToInt32(curStructureReference[2])-2).Length;
@@ -1008,9 +1003,7 @@ namespace BRIVONOR.POSXML
 			}
 			catch 
 			{
-				string msg = "Erro no byte especificado na string";
-				XmlException exc = new XmlException(msg , null, lineNumber, linePosition);
-				throw exc;
+				throw new XmlException("Erro no byte especificado na string", null, lineNumber, linePosition);
 			}
 			return new string(literalSource);
 		}
@@ -1091,8 +1084,7 @@ namespace BRIVONOR.POSXML
 						{
 							compiledErr="Max number of variables string exceeded in the variable '{0}'! (Int:{1} String:{2} Total:{3} of {4})";
 							compiledErr=string.Format(compiledErr,_variable,numVariablesInteger,numVariablesString,numVariablesInteger+numVariablesString,NUMEROVARIAVEIS-1);
-							XmlException NOVARIAVEISEXC = new XmlException(compiledErr, null, lineNumber, linePosition);
-							throw NOVARIAVEISEXC;
+							throw new XmlException(compiledErr, null, lineNumber, linePosition);
 						}
 					}
 					return i.ToString();
@@ -1113,8 +1105,7 @@ namespace BRIVONOR.POSXML
 					compiledErr=string.Format("Variable {0} not declared!",_variable);
 			}
 			//throw the exception
-			XmlException OEXC = new XmlException(compiledErr, null, lineNumber, linePosition);
-			throw OEXC;
+			throw new XmlException(compiledErr, null, lineNumber, linePosition);
 		}
 
 		/// <summary>
@@ -1140,8 +1131,7 @@ namespace BRIVONOR.POSXML
 			string compiledErr = "";
 			if (TAB_FUNCTIONS[NUMEROFUNCOES-1]!=null)
 				compiledErr=string.Format("Max number of functions exceeded in the function '{0}'! ( Total:{1} of {2})",_function,numFunctions,NUMEROFUNCOES-1);
-			XmlException OEXC = new XmlException(compiledErr, null, lineNumber, linePosition);
-			throw OEXC;		
+			throw new XmlException(compiledErr, null, lineNumber, linePosition);
 		}
 
 		/// <summary>
