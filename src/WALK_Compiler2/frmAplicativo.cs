@@ -568,7 +568,7 @@ namespace WALK_Compiler2
 					{
 						// Keeps only the part after the last backslash, so "C:\apps\demo.wsxml"
 						// gives "demo.wsxml".
-						string [] fileTmp = arquivoWSXML.Split(Convert.ToChar("\\"));
+						string [] fileTmp = arquivoWSXML.Split('\\');
 						string fileNameWSXML = fileTmp[fileTmp.Length-1];
 						string parameters = String.Format("filename={0}&data={1}" ,WebUtility.UrlEncode(fileNameWSXML), WebUtility.UrlEncode(posxmlbin));
 						string webReturn = HttpPost(System.Configuration.ConfigurationManager.AppSettings["deployUrl"], parameters);
@@ -625,7 +625,7 @@ namespace WALK_Compiler2
 		/// </summary>
 		public bool Find(string search, bool findNext, bool directionDown)
 		{	
-			string output = (string) xmlEditorControlAplicativo.Text;
+			string output = xmlEditorControlAplicativo.Text;
 			int index = -1;
 			int caret = xmlEditorControlAplicativo.Document.PositionToOffset(xmlEditorControlAplicativo.ActiveTextAreaControl.Caret.Position);
 
@@ -672,7 +672,7 @@ namespace WALK_Compiler2
 
 		public string GetSelectedText()
 		{
-			return (string)xmlEditorControlAplicativo.ActiveTextAreaControl.SelectionManager.SelectedText;
+			return xmlEditorControlAplicativo.ActiveTextAreaControl.SelectionManager.SelectedText;
 		}
 
 		private void FormAplicativo_Load(object sender, System.EventArgs e)
