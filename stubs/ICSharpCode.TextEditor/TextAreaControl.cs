@@ -148,9 +148,10 @@ namespace ICSharpCode.TextEditor.Actions
 				box.SelectedText = Clipboard.GetText();
 		}
 
+		/// <summary>Selects the whole text (Mono's own SelectAll selects nothing with the caret after a final line break).</summary>
 		public void SelectAll(object sender, EventArgs e)
 		{
-			box.SelectAll();
+			box.Select(0, box.TextLength);
 		}
 	}
 }

@@ -73,6 +73,11 @@ namespace WALK_Compiler2.Tests
 			Assert.Equal("<alert desc=\"a\"/>", editor.Text);
 			Assert.True(tab.Changed);
 			Assert.Equal("Application 1*", tab.TabText);
+
+			editor.Text = "one\ntwo\n";
+			editor.ActiveTextAreaControl.Caret.Position = new Point(0, 2);
+			Click(main, "EditMenu", "SelectAllToolStripMenuItem");
+			Assert.Equal(editor.Text, tab.GetSelectedText());
 		}
 
 		[Fact]
